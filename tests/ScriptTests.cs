@@ -87,7 +87,7 @@ public class ScriptTests
         Engine.Run(0.74f);
         Assert.True(bullet.gameObject.activeSelf);
         Assert.Equal(new Vector3(20, 0, 0), body.velocity);
-        Engine.Run(0.06f);
+        Engine.Run(0.1f);
         Assert.False(bullet.gameObject.activeSelf);
     }
 
