@@ -78,7 +78,7 @@ public class MouseRotating : MonoBehaviour
 
     public void ChangeDistance(int val)
     {
-        if (distance >= 1)
+        if (distance + val >= 1)
         {
             distance += val;
         }

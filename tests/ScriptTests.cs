@@ -166,8 +166,7 @@ public class ScriptTests
         var camera = new GameObject("camera").AddComponent<MouseRotating>();
         camera.ChangeDistance(-3);
         Assert.Equal(7f, camera.distance);
-        camera.distance = 0.5f;
-        camera.ChangeDistance(-3);
+        camera.ChangeDistance(-7);
         Assert.Equal(1f, camera.distance);
     }
 }
