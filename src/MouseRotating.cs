@@ -48,11 +48,11 @@ public class MouseRotating : MonoBehaviour
     }
     void Rotate() {
 
-        var d = Input.GetAxis("Mouse ScrollWheel");
+        var scroll = Input.GetAxis("Mouse ScrollWheel");
         x += Input.GetAxis("Mouse X") * xSpeed * 0.02f;
         y -= Input.GetAxis("Mouse Y") * ySpeed * 0.02f;
 
-        Debug.Log("scroll :" + d);
+        Debug.Log("scroll :" + scroll);
 
         y = ClampAngle(y, yMinLimit, yMaxLimit);
 
